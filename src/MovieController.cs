@@ -1,0 +1,99 @@
+using UnityEngine;
+
+/// <summary>
+/// Turntable view. A drag spins dummyTransform around this object, and tagTransform eases after it.
+/// Its yaw picks one of MaxFrame video frames. The low-res player shows while turning, and the HD
+/// player shows 0.2 s after the view settles.
+/// </summary>
+public class MovieController : MonoBehaviour
+{
+    public MoviePlayer movieplayer;
+    public MoviePlayer movieplayerHD;
+    public int MaxFrame = 72;
+    public bool simulateFakeRotation = true;
+    public float sensibility = 3;
+    public Transform tagTransform;
+	public Transform dummyTransform;
+
+    public bool invertRotation;
+	public int currentMaterialIndex =0;
+
+	public Transform NGUIcamParent;
+
+    void Start()
+    {
+		Application.targetFrameRate  = 60;
+		NGUIcamParent.transform.GetChild(0).transform.transform.LookAt(NGUIcamParent.transform.position);
+		movieplayerHD.gameObject.GetComponent<Renderer>().enabled = true;
+		movieplayer.gameObject.GetComponent<Renderer>().enabled = false;
+    }
+
+    float rotationForce = 0;
+    float timeSinceLastInput = 0;
+
+    public void MyOnDrag()
+    {
+
+			// MaxFrame / 72 is integer division: 72 to 143 gives 1, and anything below 72 gives 0,
+			// which makes maxRot and the rotation zero.
+			float maxRot = 3 * (MaxFrame / 72);
+	    	if (Input.GetMouseButton (0)  && Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) {
+			rotationForce = Mathf.Clamp (Input.GetAxis ("Mouse X") * (MaxFrame / 72), -maxRot, maxRot);
+				} else if(Input.touchCount == 1){
+					rotationForce = Mathf.Clamp (TouchExtend.FixedTouchDelta(Input.GetTouch(0)).x / 8f, -maxRot, maxRot);
+				}
+    }
+
+    public void LateUpdate()
+    {
+			dummyTransform.RotateAround(transform.position,Vector3.up,rotationForce*sensibility);
+
+		if( Input.touchCount == 1  ||  (Input.GetMouseButton (0) && Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer ))
+            timeSinceLastInput = Time.time;
+        // Momentum: starting 0.1 s after the last input, the force decays by 4 per second (times
+        // the frame factor) and snaps to zero below 0.1.
+        if (Time.time - timeSinceLastInput > 0.1f && Mathf.Abs(rotationForce) > 0.1f)
+            rotationForce = rotationForce - Time.deltaTime * 4 * (MaxFrame / 72) * Mathf.Sign(rotationForce);
+        if (Mathf.Abs(rotationForce) <= 0.1f)
+            rotationForce = 0;
+
+	tagTransform.rotation = Quaternion.Lerp(tagTransform.rotation,dummyTransform.rotation,0.2f);
+	NGUIcamParent.rotation = tagTransform.rotation;
+
+		// Example: a yaw of 90 with 72 frames gives frame 18. The clamp keeps yaw values near 360
+		// at frame 71.
+		int maFrame = Mathf.Clamp((int) Mathf.Floor((tagTransform.eulerAngles.y / 360 * MaxFrame)),0,MaxFrame-1);
+
+		if(simulateFakeRotation){
+			// Snaps the camera yaw to the shown frame, which is 5 degree steps when there are 72
+			// frames.
+			NGUIcamParent.eulerAngles = new Vector3(NGUIcamParent.eulerAngles.x,(float) maFrame / MaxFrame * 360 ,NGUIcamParent.eulerAngles.z);
+
+		}
+		if(invertRotation && maFrame != 0){
+
+			// Mirrors the frame index, so 18 becomes 54; frame 0 stays 0.
+			maFrame = Mathf.Clamp(Mathf.Abs(maFrame - MaxFrame),0,MaxFrame - 1);
+		}
+
+		if (currentMaterialIndex != maFrame) {
+			// Cancels any pending HD swap so that a stale HD frame never reappears.
+			this.StopAllCoroutines();
+			movieplayerHD.gameObject.GetComponent<Renderer>().enabled = false;
+			movieplayer.gameObject.GetComponent<Renderer>().enabled = true;
+			currentMaterialIndex = maFrame;
+			movieplayer.videoFrame = currentMaterialIndex;
+		}
+		// The HD frame is updated only once tagTransform has fully caught up with dummyTransform.
+		if (movieplayerHD.videoFrame != movieplayer.videoFrame && tagTransform.rotation == dummyTransform.rotation) {
+			movieplayerHD.videoFrame = movieplayer.videoFrame;
+			StartCoroutine (DrawHDMovie ());
+		}
+    }
+
+	System.Collections.IEnumerator DrawHDMovie(){
+		yield return new WaitForSeconds (0.2f);
+		movieplayerHD.gameObject.GetComponent<Renderer>().enabled = true;
+		movieplayer.gameObject.GetComponent<Renderer>().enabled = false;
+	}
+}
