@@ -70,6 +70,7 @@ public class CamManager : MonoBehaviour {
     public void SwicthCameraMode(){
         if(Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer){return;}
         if(Input.GetTouch(0).tapCount != 2 || bisFading){return;}
+        StartCoroutine(SwicthCameraModeCor());
     }
 
 	/// <summary>

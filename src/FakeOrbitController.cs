@@ -5,7 +5,7 @@ using UnityEngine;
 /// Its yaw picks one of MaxFrame video frames. The low-res player shows while turning, and the HD
 /// player shows 0.2 s after the view settles.
 /// </summary>
-public class MovieController : MonoBehaviour
+public class FakeOrbitController : MonoBehaviour
 {
     public MoviePlayer movieplayer;
     public MoviePlayer movieplayerHD;
@@ -24,12 +24,36 @@ public class MovieController : MonoBehaviour
     {
 		Application.targetFrameRate  = 60;
 		NGUIcamParent.transform.GetChild(0).transform.transform.LookAt(NGUIcamParent.transform.position);
+		startDistance = Vector3.Distance(NGUIcamParent.GetChild(0).position, NGUIcamParent.position);
 		movieplayerHD.gameObject.GetComponent<Renderer>().enabled = true;
 		movieplayer.gameObject.GetComponent<Renderer>().enabled = false;
     }
 
     float rotationForce = 0;
     float timeSinceLastInput = 0;
+	float startDistance;
+
+	/// <summary>
+	/// Stops the spin and turns dummyTransform so that the camera comes round to the side of the
+	/// named object, seen from NGUIcamParent; LateUpdate then eases the view there. The camera
+	/// stands at its Start distance divided by zoom.
+	/// </summary>
+	public void FocusObjectNamedAtZoom(string name, int zoom)
+	{
+		GameObject focused = GameObject.Find(name);
+		if (!focused) {
+			return;
+		}
+		rotationForce = 0;
+		Transform cam = NGUIcamParent.GetChild(0);
+		Vector3 toCam = cam.position - NGUIcamParent.position;
+		Vector3 toFocused = focused.transform.position - NGUIcamParent.position;
+		// The camera's yaw about NGUIcamParent, less the parent's own yaw, which follows dummyTransform.
+		float camYaw = Mathf.Atan2(toCam.x, toCam.z) * Mathf.Rad2Deg - NGUIcamParent.eulerAngles.y;
+		float focusedYaw = Mathf.Atan2(toFocused.x, toFocused.z) * Mathf.Rad2Deg;
+		dummyTransform.RotateAround(transform.position, Vector3.up, focusedYaw - camYaw - dummyTransform.eulerAngles.y);
+		cam.position = NGUIcamParent.position + toCam.normalized * (startDistance / zoom);
+	}
 
     public void MyOnDrag()
     {
