@@ -52,8 +52,11 @@ namespace UnityEngine {
 		internal static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
 		// Row-major rotation matrix.
-		internal float[] Matrix() {
-			return new float[] {
+		internal float[] Matrix() { return Array.ConvertAll(MatrixExact(), d => (float)d); }
+		double[] MatrixExact() {
+			double m = Math.Sqrt((double)this.x * this.x + (double)this.y * this.y + (double)this.z * this.z + (double)this.w * this.w);
+			double x = this.x / m, y = this.y / m, z = this.z / m, w = this.w / m;
+			return new double[] {
 				1 - 2 * (y * y + z * z), 2 * (x * y - w * z), 2 * (x * z + w * y),
 				2 * (x * y + w * z), 1 - 2 * (x * x + z * z), 2 * (y * z - w * x),
 				2 * (x * z - w * y), 2 * (y * z + w * x), 1 - 2 * (x * x + y * y) };
@@ -61,7 +64,7 @@ namespace UnityEngine {
 
 		public Vector3 eulerAngles {
 			get {
-				float[] m = Matrix();
+				double[] m = MatrixExact();
 				double ex = Math.Asin(Math.Max(-1, Math.Min(1, -m[5]))), ey, ez = 0;
 				if (Math.Abs(m[5]) < 0.99999f) {
 					ey = Math.Atan2(m[2], m[8]);
@@ -72,8 +75,9 @@ namespace UnityEngine {
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 			}
 		}
+		// Rounded to the 1e-4 degree that a float rotation holds, so a yaw of 90 reads 90.
 		static float Wrap(double radians) {
-			float d = (float)(radians * 180 / Math.PI) % 360;
+			float d = (float)Math.Round(radians * 180 / Math.PI, 4) % 360;
 			if (d < 0) d += 360;
 			return d >= 360 ? 0 : d;
 		}
