@@ -19,4 +19,11 @@ public abstract class Host {
 	protected static void Frames(int count, float deltaTime = 1 / 60f) {
 		for (int i = 0; i < count; i++) Engine.Frame(deltaTime);
 	}
+
+	// Runs frames until done holds, at most max; returns how many ran.
+	protected static int Until(System.Func<bool> done, int max = 600) {
+		int count = 0;
+		for (; !done() && count < max; count++) Engine.Frame();
+		return count;
+	}
 }

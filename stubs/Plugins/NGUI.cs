@@ -52,6 +52,8 @@ public class UIPanel : MonoBehaviour {
 public class SpringPanel : MonoBehaviour {
 	public Vector3 target;
 	public float strength;
+	// The clip offset moves opposite to the object, so their sum holds while the spring runs.
+	Vector2 sum;
 
 	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength) {
 		SpringPanel sp = go.GetComponent<SpringPanel>();
@@ -59,6 +61,8 @@ public class SpringPanel : MonoBehaviour {
 		sp.target = pos;
 		sp.strength = strength;
 		sp.enabled = true;
+		Vector2 clip = go.GetComponent<UIPanel>().clipOffset;
+		sp.sum = new Vector2(clip.x + go.transform.localPosition.x, clip.y + go.transform.localPosition.y);
 		return sp;
 	}
 
@@ -70,8 +74,7 @@ public class SpringPanel : MonoBehaviour {
 			enabled = false;
 		}
 		transform.localPosition = after;
-		UIPanel panel = GetComponent<UIPanel>();
-		panel.clipOffset = new Vector2(panel.clipOffset.x - (after.x - before.x), panel.clipOffset.y - (after.y - before.y));
+		GetComponent<UIPanel>().clipOffset = new Vector2(sum.x - after.x, sum.y - after.y);
 	}
 }
 
