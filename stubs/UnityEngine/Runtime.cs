@@ -19,7 +19,7 @@ namespace UnityEngine {
 		public static int width = 1024, height = 768;
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public enum RuntimePlatform { WindowsPlayer, Android, IPhonePlayer }
 
