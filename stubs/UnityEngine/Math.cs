@@ -91,22 +91,20 @@ namespace UnityEngine {
 		}
 
 		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
-			float dot = Math.Min(Math.Abs(Dot(from, to)), 1);
-			float angle = (float)(Math.Acos(dot) * 2 * 180 / Math.PI);
+			double half = Math.Acos(Math.Min(Math.Abs(Dot(from, to)), 1)), sin = Math.Sin(half);
+			float angle = (float)(half * 2 * 180 / Math.PI);
 			if (angle < 1e-3f) return to;
 			float t = Math.Min(1, maxDegreesDelta / angle);
 			// Spherical interpolation along the shorter arc.
 			if (Dot(from, to) < 0) to = new Quaternion(-to.x, -to.y, -to.z, -to.w);
-			double half = Math.Acos(dot), sin = Math.Sin(half);
-			if (sin < 1e-6) return to;
 			float wa = (float)(Math.Sin((1 - t) * half) / sin), wb = (float)(Math.Sin(t * half) / sin);
 			return Normalize(new Quaternion(from.x * wa + to.x * wb, from.y * wa + to.y * wb, from.z * wa + to.z * wb, from.w * wa + to.w * wb));
 		}
 
 		public static Quaternion LookRotation(Vector3 forward) {
 			Vector3 f = forward.normalized;
-			Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
 			if (f.magnitude == 0) return identity;
+			Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
 			if (r.magnitude == 0) return AngleAxis(f.y > 0 ? -90 : 90, new Vector3(1, 0, 0));
 			Vector3 u = Vector3.Cross(f, r);
 			// The columns of the rotation matrix are right, up and forward.

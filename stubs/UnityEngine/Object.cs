@@ -32,7 +32,7 @@ namespace UnityEngine {
 						Object found;
 						if (value is Object && copies.TryGetValue((Object)value, out found)) {
 							f.SetValue(c, found);
-						} else if (value is IList && !(value is Array) && f.Name != "routines") {
+						} else if (value is IList && !(value is Array)) {
 							IList list = (IList)Activator.CreateInstance(value.GetType());
 							foreach (object item in (IList)value) list.Add(item is Object && copies.TryGetValue((Object)item, out found) ? found : item);
 							f.SetValue(c, list);
@@ -335,7 +335,7 @@ namespace UnityEngine {
 			GameObject go = o as GameObject;
 			Component component = o as Component;
 			if (go != null) {
-				if (go.activeInHierarchy) go.SetActive(false);
+				go.SetActive(false);
 				foreach (GameObject g in go.Tree().ToArray()) {
 					g.destroyed = true;
 					objects.Remove(g);
