@@ -48,7 +48,7 @@ public class CamManager : MonoBehaviour {
             PietonCam.SetActive(false);
             FacadeCam.SetActive(false);
             FacadeCamB.SetActive(true);
-            cameraMode = CameraMode.Facade;
+            cameraMode = CameraMode.FacadeB;
             break;
         case CameraMode.Orbital:
 			OrbitalCam.SetActive(true);
@@ -158,7 +158,7 @@ public class CamManager : MonoBehaviour {
                 OrbitalCam.SetActive(false);
                 PietonCam.SetActive(false);
                 FacadeCam.SetActive(false);
-                cameraMode = CameraMode.Pieton;
+                cameraMode = CameraMode.FacadeB;
 				break;
             case CameraMode.FacadeB:
                 FacadeCamB.SetActive(false);

@@ -85,9 +85,15 @@ public class CameraTests : Host {
 		Frames(200);
 		Assert.Equal("Facade", Shown(cm));
 		Input.touches = new[] { new Touch { tapCount = 2 } };
+		foreach (string next in new[] { "FacadeB", "Pieton", "Orbital", "Facade" }) {
+			cm.SwicthCameraMode();
+			Frames(200);
+			Assert.Equal(next, Shown(cm));
+		}
+		cm = Cams(CamManager.CameraMode.FacadeB);
 		cm.SwicthCameraMode();
 		Frames(200);
-		Assert.Equal("FacadeB", Shown(cm));
+		Assert.Equal("Pieton", Shown(cm));
 	}
 
 	[Fact]
