@@ -32,6 +32,7 @@ public class FakeOrbitController : MonoBehaviour
     float rotationForce = 0;
     float timeSinceLastInput = 0;
 	float startDistance;
+	bool hdUpToDate = true;
 
 	/// <summary>
 	/// Stops the spin and turns dummyTransform so that the camera comes round to the side of the
@@ -58,11 +59,10 @@ public class FakeOrbitController : MonoBehaviour
     public void MyOnDrag()
     {
 
-			// MaxFrame / 72 is integer division: 72 to 143 gives 1, and anything below 72 gives 0,
-			// which makes maxRot and the rotation zero.
-			float maxRot = 3 * (MaxFrame / 72);
+			// The frame factor MaxFrame / 72f: 72 frames give 1, and 36 frames give 0.5.
+			float maxRot = 3 * (MaxFrame / 72f);
 	    	if (Input.GetMouseButton (0)  && Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) {
-			rotationForce = Mathf.Clamp (Input.GetAxis ("Mouse X") * (MaxFrame / 72), -maxRot, maxRot);
+			rotationForce = Mathf.Clamp (Input.GetAxis ("Mouse X") * (MaxFrame / 72f), -maxRot, maxRot);
 				} else if(Input.touchCount == 1){
 					rotationForce = Mathf.Clamp (TouchExtend.FixedTouchDelta(Input.GetTouch(0)).x / 8f, -maxRot, maxRot);
 				}
@@ -77,7 +77,7 @@ public class FakeOrbitController : MonoBehaviour
         // Momentum: starting 0.1 s after the last input, the force decays by 4 per second (times
         // the frame factor) and snaps to zero below 0.1.
         if (Time.time - timeSinceLastInput > 0.1f && Mathf.Abs(rotationForce) > 0.1f)
-            rotationForce = rotationForce - Time.deltaTime * 4 * (MaxFrame / 72) * Mathf.Sign(rotationForce);
+            rotationForce = rotationForce - Time.deltaTime * 4 * (MaxFrame / 72f) * Mathf.Sign(rotationForce);
         if (Mathf.Abs(rotationForce) <= 0.1f)
             rotationForce = 0;
 
@@ -101,16 +101,19 @@ public class FakeOrbitController : MonoBehaviour
 		}
 
 		if (currentMaterialIndex != maFrame) {
-			// Cancels any pending HD swap so that a stale HD frame never reappears.
+			// Cancels any pending HD swap so that a stale HD frame never reappears, and marks the HD
+			// frame for drawing again, even if the view settles back on the frame it showed.
 			this.StopAllCoroutines();
+			hdUpToDate = false;
 			movieplayerHD.gameObject.GetComponent<Renderer>().enabled = false;
 			movieplayer.gameObject.GetComponent<Renderer>().enabled = true;
 			currentMaterialIndex = maFrame;
 			movieplayer.videoFrame = currentMaterialIndex;
 		}
 		// The HD frame is updated only once tagTransform has fully caught up with dummyTransform.
-		if (movieplayerHD.videoFrame != movieplayer.videoFrame && tagTransform.rotation == dummyTransform.rotation) {
+		if (!hdUpToDate && tagTransform.rotation == dummyTransform.rotation) {
 			movieplayerHD.videoFrame = movieplayer.videoFrame;
+			hdUpToDate = true;
 			StartCoroutine (DrawHDMovie ());
 		}
     }

@@ -122,9 +122,9 @@ public class MovingCar : MonoBehaviour {
 
 			Vector3 normNewRot = transform.rotation.eulerAngles;
 
-			// deltaRot is this frame's change in Euler angles divided by 10, and it slows both the
-			// car and the wheels.
-			deltaRot =  Mathf.Abs((normNewRot - normOldRot).magnitude)/10;
+			// deltaRot is this frame's turn in degrees divided by 10, and it slows both the car and
+			// the wheels. The angle between the rotations stays small where a heading crosses 0/360.
+			deltaRot =  Quaternion.Angle(Quaternion.Euler(normOldRot), Quaternion.Euler(normNewRot))/10;
 
 		yield return null;
 		}

@@ -93,6 +93,8 @@ public class SceneManager : MonoBehaviour {
 		
 		if (!bLoading) {
 			Application.LoadLevel(name);
+			// The level is there from the next frame.
+			yield return null;
 		} else {
 			
 			GameObject loading = Instantiate(Resources.Load("Loading")) as GameObject;
@@ -122,14 +124,14 @@ public class SceneManager : MonoBehaviour {
 			
 			Destroy(loading);
 		
-			// The lookup runs only after the load completes, so the search sees the new scene's
-			// objects.
-			BubbleManager bm = FindObjectOfType(typeof(BubbleManager)) as BubbleManager;
-			
-			bm.InitBubble(textName, previousScene);
-			
 			
 		}
+		
+		// On both paths the lookup runs only after the load completes, so the search sees the new
+		// scene's objects.
+		BubbleManager bm = FindObjectOfType(typeof(BubbleManager)) as BubbleManager;
+		
+		bm.InitBubble(textName, previousScene);
 		
 		ta.PlayReverse();
 		yield return new WaitForSeconds(ta.duration);

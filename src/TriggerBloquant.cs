@@ -32,12 +32,13 @@ public class TriggerBloquant : MonoBehaviour {
 	}
 	
 	void OnDisable() {
+		goIn.AddRange(goOut);
 		foreach(GameObject go in goIn) {
 			if (go != null)
 				foreach(MeshRenderer mr in go.GetComponentsInChildren<MeshRenderer>()) {
 					
-					// On disable, everything still inside is restored at once to opaque Diffuse,
-					// and both lists are emptied.
+					// On disable, everything still inside or fading back is restored at once to
+					// opaque Diffuse, and both lists are emptied.
 					if (mr.material.shader != shaderDiffuse)
 						mr.material.shader = shaderDiffuse;
 					
@@ -53,6 +54,7 @@ public class TriggerBloquant : MonoBehaviour {
 	
 	void FixedUpdate() {
 		foreach(GameObject go in goIn) {
+			if (go != null)
 			foreach(MeshRenderer mr in go.GetComponentsInChildren<MeshRenderer>()) {
 				
 				if (mr.material.shader != shaderTransparent)
@@ -68,6 +70,7 @@ public class TriggerBloquant : MonoBehaviour {
 			}
 		}
 		foreach(GameObject go in goOut) {
+			if (go != null)
 			foreach(MeshRenderer mr in go.GetComponentsInChildren<MeshRenderer>()) {
 				Color c = mr.material.color;
 				float f = mr.material.color.a;

@@ -122,13 +122,17 @@ public class NavigationTests : Host {
 	}
 
 	[Fact]
-	public void BubbleShowsThePreviousLevelsMetaBulleToo() {
-		BubbleManager bm = Add<BubbleManager>("Bubbles");
-		bm.bubbleRenderer = Add<MeshRenderer>("Bubble");
-		foreach (string n in new[] { "BubbleGallery", "Salon", "Cuisine" }) Make(n).tag = "MetaBulle";
-		bm.InitBubble("Cuisine", "Salon");
+	public void BubbleWithoutTheLoadingBarShowsThePreviousLevelsMetaBulleToo() {
+		SceneManager sm = Manager();
+		Application.LoadLevel("Salon");
+		Application.scenes["Bubbles"] = () => {
+			Add<BubbleManager>("Bubbles").bubbleRenderer = Add<MeshRenderer>("Bubble");
+			foreach (string n in new[] { "BubbleGallery", "Salon", "Cuisine" }) Make(n).tag = "MetaBulle";
+		};
+		sm.LoadSceneWithFadeAndBubbleIndex("Bubbles", Color.white, "Cuisine");
+		Until(() => GameObject.FindGameObjectsWithTag("MetaBulle").Length == 2);
 		Assert.Equal(new[] { "Salon", "Cuisine" }, GameObject.FindGameObjectsWithTag("MetaBulle").Select(go => go.name));
-		Assert.Null(bm.bubbleRenderer.material.mainTexture);
+		Assert.Null(Object.FindObjectOfType<BubbleManager>().bubbleRenderer.material.mainTexture);
 	}
 
 	[Fact]

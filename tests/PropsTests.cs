@@ -45,7 +45,7 @@ public class PropsTests : Host {
 
 	[Fact]
 	public void ContactMailOpensAMailtoWithEscapedFields() {
-		Add<mono_gmail>("Mail").SendMail("x", "Jean Dupont", "jean+1@mail.fr", "Bonjour");
+		Add<mono_gmail>("Mail").SendMail("contact@sales-office.example", "Jean Dupont", "jean+1@mail.fr", "Bonjour");
 		Assert.Equal("mailto:contact@sales-office.example?subject=Jean%20Dupont%20vous%20contacte%20depuis%20l%27application%20mobile%20Residence%20Demo"
 			+ "&body=mon%20adresse%20mail%20%3A%20jean%2B1%40mail.fr%0ABonjour", Application.openedURLs.Single());
 	}
@@ -138,11 +138,15 @@ public class PropsTests : Host {
 		TriggerBloquant trigger = Add<TriggerBloquant>("Trigger");
 		Material wall = Add<MeshRenderer>("Wall").material;
 		Collider wallCollider = GameObject.Find("Wall").AddComponent<Collider>();
+		Collider door = Add<Collider>("Door");
 		Frames(1);
+		trigger.gameObject.SendMessage("OnTriggerEnter", door);
 		trigger.gameObject.SendMessage("OnTriggerEnter", wallCollider);
 		Frames(30);
 		Assert.Equal(0.5f, wall.color.a, 1);
 		Assert.Same(Shader.Find("Transparent/Diffuse"), wall.shader);
+		trigger.gameObject.SendMessage("OnTriggerExit", door);
+		Object.Destroy(door.gameObject);
 		trigger.gameObject.SendMessage("OnTriggerExit", wallCollider);
 		Assert.InRange(Until(() => wall.color.a == 1), 28, 31);
 		Assert.Same(Shader.Find("Diffuse"), wall.shader);

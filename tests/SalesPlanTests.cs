@@ -178,13 +178,18 @@ public class SalesPlanTests : Host {
 		Assert.False(t.movieplayerHD.GetComponent<Renderer>().enabled);
 		Frames(3);
 		Assert.True(t.movieplayerHD.GetComponent<Renderer>().enabled);
+		t.dummyTransform.eulerAngles = new Vector3(0, 100, 0);
+		Frames(4);
+		t.dummyTransform.eulerAngles = new Vector3(0, 90, 0);
+		Frames(60);
+		Assert.True(t.movieplayerHD.GetComponent<Renderer>().enabled);
 		t.invertRotation = true;
 		Frames(1);
 		Assert.Equal(54, t.movieplayer.videoFrame);
 	}
 
 	[Fact]
-	public void OneFingerDragTurnsByItsMoveOverTheFrameAndFewerThan72FramesDoNot() {
+	public void OneFingerDragTurnsByItsMoveOverTheFrameUpToALimitThatScalesWithTheFrames() {
 		FakeOrbitController t = Turntable();
 		Frames(1);
 		Application.platform = RuntimePlatform.Android;
@@ -193,8 +198,9 @@ public class SalesPlanTests : Host {
 		Frames(1);
 		Assert.Equal(3, t.dummyTransform.eulerAngles.y, 3);
 		t.MaxFrame = 36;
+		Input.touches[0].deltaPosition = new Vector2(32, 0);
 		t.MyOnDrag();
 		Frames(1);
-		Assert.Equal(3, t.dummyTransform.eulerAngles.y, 3);
+		Assert.Equal(7.5f, t.dummyTransform.eulerAngles.y, 3);
 	}
 }

@@ -90,9 +90,12 @@ namespace UnityEngine {
 			return m < 1e-6f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
 		}
 
+		// The angle in degrees of the turn from a to b.
+		public static float Angle(Quaternion a, Quaternion b) { return (float)(Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1)) * 360 / Math.PI); }
+
 		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
-			double half = Math.Acos(Math.Min(Math.Abs(Dot(from, to)), 1)), sin = Math.Sin(half);
-			float angle = (float)(half * 2 * 180 / Math.PI);
+			float angle = Angle(from, to);
+			double half = angle * Math.PI / 360, sin = Math.Sin(half);
 			if (angle < 1e-3f) return to;
 			float t = Math.Min(1, maxDegreesDelta / angle);
 			// Spherical interpolation along the shorter arc.

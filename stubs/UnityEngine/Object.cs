@@ -123,7 +123,11 @@ namespace UnityEngine {
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() { return Tree().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray(); }
+		// As in the engine, a destroyed object's members can't be used.
+		public T[] GetComponentsInChildren<T>() {
+			if (destroyed) throw new NullReferenceException(name + " was destroyed");
+			return Tree().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
+		}
 		internal IEnumerable<GameObject> Tree() {
 			return new[] { this }.Concat(transform.children.SelectMany(t => t.gameObject.Tree()));
 		}
