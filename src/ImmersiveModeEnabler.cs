@@ -4,7 +4,4 @@ using UnityEngine;
 /// Has no fields or callbacks, so attaching it does nothing by itself.
 /// </summary>
 public class ImmersiveModeEnabler : MonoBehaviour {
-	
-	public ImmersiveModeEnabler(){}
-	
 }

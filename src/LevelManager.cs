@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 /// <summary>
 /// Sorts apartments into AllT1..AllT5 by appartType and gathers every object tagged with a level

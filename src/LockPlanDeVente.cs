@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using System.Collections;
-using System.Collections.Generic;
 
 public class LockPlanDeVente : MonoBehaviour {
 

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 public class RecherchePlanDeVente : MonoBehaviour {
 
