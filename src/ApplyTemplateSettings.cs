@@ -71,10 +71,8 @@ public class ApplyTemplateSettings : MonoBehaviour {
         if (this.GetComponent<UnityEngine.UI.Selectable>() != null) {
             // ColorBlock is a struct, so edits to the copy read from selectable.colors show only
             // once each case assigns it back.
-            UnityEngine.UI.ColorBlock colorBlock = new UnityEngine.UI.ColorBlock();
-
             UnityEngine.UI.Selectable selectable = this.GetComponent<UnityEngine.UI.Selectable>();
-            colorBlock = selectable.colors;
+            UnityEngine.UI.ColorBlock colorBlock = selectable.colors;
             switch (colorType) {
                 case ColorType.Main:
                     // All four states get the same RGB and keep their own alpha, so state feedback

@@ -23,7 +23,7 @@ public class FakeOrbitController : MonoBehaviour
     void Start()
     {
 		Application.targetFrameRate  = 60;
-		NGUIcamParent.transform.GetChild(0).transform.transform.LookAt(NGUIcamParent.transform.position);
+		NGUIcamParent.GetChild(0).LookAt(NGUIcamParent.position);
 		startDistance = Vector3.Distance(NGUIcamParent.GetChild(0).position, NGUIcamParent.position);
 		movieplayerHD.gameObject.GetComponent<Renderer>().enabled = true;
 		movieplayer.gameObject.GetComponent<Renderer>().enabled = false;
@@ -86,7 +86,7 @@ public class FakeOrbitController : MonoBehaviour
 
 		// Example: a yaw of 90 with 72 frames gives frame 18. The clamp keeps yaw values near 360
 		// at frame 71.
-		int maFrame = Mathf.Clamp((int) Mathf.Floor((tagTransform.eulerAngles.y / 360 * MaxFrame)),0,MaxFrame-1);
+		int maFrame = Mathf.Clamp((int) Mathf.Floor(tagTransform.eulerAngles.y / 360 * MaxFrame),0,MaxFrame-1);
 
 		if(simulateFakeRotation){
 			// Snaps the camera yaw to the shown frame, which is 5 degree steps when there are 72

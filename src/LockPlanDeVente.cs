@@ -28,7 +28,7 @@ public class LockPlanDeVente : MonoBehaviour {
 			return;
 		}
 
-		if (GetComponent<UIInput>().value.ToString() == pass){
+		if (GetComponent<UIInput>().value == pass){
 
 
 			planDeVente.SetActive (true);

@@ -111,7 +111,7 @@ public class MouseOrbitCS : MonoBehaviour {
 			return;
 		}
 
-		float scroll = Input.mouseScrollDelta.y * 1f ;
+		float scroll = Input.mouseScrollDelta.y;
 		
 		if(Input.touchCount == 2){
 			scroll = touchDelta/ 8f;

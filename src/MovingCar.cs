@@ -115,16 +115,14 @@ public class MovingCar : MonoBehaviour {
 			float step = CarTurningSpeed * Time.deltaTime;
 			
 			
-			Vector3 normOldRot = transform.rotation.eulerAngles;
+			Quaternion oldRot = transform.rotation;
 			
 
 			transform.rotation = Quaternion.RotateTowards (transform.rotation, rotation, step);
 
-			Vector3 normNewRot = transform.rotation.eulerAngles;
-
 			// deltaRot is this frame's turn in degrees divided by 10, and it slows both the car and
 			// the wheels. The angle between the rotations stays small where a heading crosses 0/360.
-			deltaRot =  Quaternion.Angle(Quaternion.Euler(normOldRot), Quaternion.Euler(normNewRot))/10;
+			deltaRot =  Quaternion.Angle(oldRot, transform.rotation)/10;
 
 		yield return null;
 		}
@@ -132,18 +130,14 @@ public class MovingCar : MonoBehaviour {
 
 	void FixedUpdate () {
 
-		Vector3 temppos = transform.position;
+		Vector3 direction = Checkpoints[currentCheckPointIndex].transform.position - transform.position;
 
-		Vector3 tempDist = Checkpoints[currentCheckPointIndex].transform.position - transform.position;
-
-		tempDist.Normalize();
+		direction.Normalize();
 
 
 
 		// Movement is divided by (deltaRot + 1), so a deltaRot of 1 halves the speed.
-		temppos+= tempDist * (RdmSpeed + Basespeed) * Time.fixedDeltaTime / (deltaRot + 1);
-		
-		transform.position = temppos;
+		transform.position += direction * (RdmSpeed + Basespeed) * Time.fixedDeltaTime / (deltaRot + 1);
 
 
 

@@ -43,9 +43,7 @@ public class TriggerBloquant : MonoBehaviour {
 						mr.material.shader = shaderDiffuse;
 					
 					Color c = mr.material.color;
-					float f = mr.material.color.a;
-					f = 1;
-					mr.material.color = new Color(c.r, c.g, c.b, f);
+					mr.material.color = new Color(c.r, c.g, c.b, 1);
 				}
 		}
 		goIn.Clear();

@@ -6,7 +6,7 @@ public class csPrefebMake : MonoBehaviour {
 	public float DeadTime;
 	void Start(){
 _MakePrefeb = Instantiate(MakePrefeb , transform.position , Quaternion.identity)as Transform;
-_MakePrefeb.transform.parent = transform;
+_MakePrefeb.parent = transform;
 	}
 	void Update(){
 // A DeadTime of zero or less leaves the first instance alive for good.
@@ -17,9 +17,9 @@ return;
 	// Destruction is scheduled while the instance lives. Once it is gone a fresh one spawns, so
 	// the cycle repeats about every DeadTime seconds.
 	Destroy(_MakePrefeb.gameObject , DeadTime);
-	}else if(!_MakePrefeb){
+	}else{
 	_MakePrefeb = Instantiate(MakePrefeb , transform.position , Quaternion.identity)as Transform;
-	_MakePrefeb.transform.parent = transform;
+	_MakePrefeb.parent = transform;
 	}
 }
 }
