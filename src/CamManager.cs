@@ -127,7 +127,7 @@ public class CamManager : MonoBehaviour {
 	/// <summary>
 	/// Toggles only the panels that are open, so every listed InfoManager ends up closed.
 	/// </summary>
-	void OpenAllTween() {
+	void CloseAllInfoPanels() {
 		foreach(InfoManager im in InfoManagerToSetAtCameraSwitches) {
 			if(im.bIsOpen) {
 				im.ToggleInfoPanel();
@@ -190,7 +190,7 @@ public class CamManager : MonoBehaviour {
         // when it becomes active.
         PietonCam.transform.position = m_FPBasePos;
         PietonCam.transform.rotation = m_FPBaseRot;
-        OpenAllTween();
+        CloseAllInfoPanels();
         ta.PlayReverse();
         yield return new WaitForSeconds(ta.duration);
 		Destroy(fade);

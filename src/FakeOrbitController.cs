@@ -30,7 +30,7 @@ public class FakeOrbitController : MonoBehaviour
     }
 
     float rotationForce = 0;
-    float timeSinceLastInput = 0;
+    float lastInputTime = 0;
 	float startDistance;
 	bool hdUpToDate = true;
 
@@ -73,10 +73,10 @@ public class FakeOrbitController : MonoBehaviour
 			dummyTransform.RotateAround(transform.position,Vector3.up,rotationForce*sensibility);
 
 		if( Input.touchCount == 1  ||  (Input.GetMouseButton (0) && Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer ))
-            timeSinceLastInput = Time.time;
+            lastInputTime = Time.time;
         // Momentum: starting 0.1 s after the last input, the force decays by 4 per second (times
         // the frame factor) and snaps to zero below 0.1.
-        if (Time.time - timeSinceLastInput > 0.1f && Mathf.Abs(rotationForce) > 0.1f)
+        if (Time.time - lastInputTime > 0.1f && Mathf.Abs(rotationForce) > 0.1f)
             rotationForce = rotationForce - Time.deltaTime * 4 * (MaxFrame / 72f) * Mathf.Sign(rotationForce);
         if (Mathf.Abs(rotationForce) <= 0.1f)
             rotationForce = 0;

@@ -86,14 +86,14 @@ public class MouseOrbitCS : MonoBehaviour {
 			}
 
 			if(Input.touchCount == 2){
-				Vector2 tempd1 = Input.GetTouch(0).position-Input.GetTouch(1).position;
+				Vector2 fingerGap = Input.GetTouch(0).position-Input.GetTouch(1).position;
 				
 				// These are the finger positions from the previous frame. Spreading from 280 to
 				// 300 pixels apart gives touchDelta 20, which MyZoom turns into a 2.5 zoom-in.
-				Vector2 tempd2 = Input.GetTouch(0).position-TouchExtend.FixedTouchDelta(Input.GetTouch(0)) 
+				Vector2 previousFingerGap = Input.GetTouch(0).position-TouchExtend.FixedTouchDelta(Input.GetTouch(0)) 
 					- (Input.GetTouch(1).position-TouchExtend.FixedTouchDelta(Input.GetTouch(1)));
 
-				touchDelta = tempd1.magnitude - tempd2.magnitude;
+				touchDelta = fingerGap.magnitude - previousFingerGap.magnitude;
 
 				MyZoom();
 			} else {

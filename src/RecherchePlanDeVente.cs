@@ -80,11 +80,11 @@ public class RecherchePlanDeVente : MonoBehaviour {
 
 		// GameObject.Find returns only active objects, so ActiveLevel has to run first. The object
 		// name must equal the uppercased code exactly.
-		GameObject serachedObject= GameObject.Find(itemtosearch);
+		GameObject searchedObject= GameObject.Find(itemtosearch);
 
-		if(!serachedObject){return;}
+		if(!searchedObject){return;}
 		// The found lot must carry a Unity UI Button.
-		serachedObject.GetComponent<UnityEngine.UI.Button>().Select();
+		searchedObject.GetComponent<UnityEngine.UI.Button>().Select();
 		// forceOpen skips the hovered-UI check in ShowToolPDF.
 		levelManager.GetComponent<LevelManager>().ShowToolPDF(itemtosearch,true);
 
